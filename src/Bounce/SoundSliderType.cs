@@ -1,0 +1,8 @@
+namespace Bounce
+{
+    public enum SoundSliderType
+    {
+        SFX,
+        Music
+    }
+}
