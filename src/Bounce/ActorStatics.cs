@@ -128,8 +128,6 @@ namespace Bounce
 
             RaycastHit2D currentHitInformation;
 
-            // hitDistance is never lowered, so every hitting point overwrites the result and the
-            // last one in the array wins, not the nearest.
             for (int i = 0; i < testingPoints.Length; i++)
             {
                 //Get the current Hit information from Raycasts
@@ -143,6 +141,7 @@ namespace Bounce
                     collisionInfo.CollisionpointoffSet = testingPoints[i];
                     collisionInfo.GroundNormal = currentHitInformation.normal;
                     collisionInfo.GroundPoint = currentHitInformation.point;
+                    hitDistance = currentHitInformation.distance;
 
                     // A second cast from the centre to the hit point replaces the point and normal
                     // with what the centre itself would meet, so a corner point does not report
@@ -163,7 +162,7 @@ namespace Bounce
 
         /// <summary>
         /// The bottom points also see one-way obstacles; the other points see only Ground. The body
-        /// pass runs second, so a ground hit there overrides a bottom-point hit.
+        /// pass runs second, so a nearer ground hit there overrides a bottom-point hit.
         /// </summary>
         public static CollisionPoint CheckCollisionWithOneWayObstacles(Vector2[] testingPoints, Vector2[] bottomtestingPoints, Vector2 centerPosition, Vector2 motion)
         {
@@ -189,6 +188,7 @@ namespace Bounce
                     collisionInfo.HitSomething = true;
                     collisionInfo.wallInfo = currentHitInformation.collider.gameObject.GetComponent<BouncableWall>();
                     collisionInfo.CollisionpointoffSet = bottomtestingPoints[i];
+                    hitDistance = currentHitInformation.distance;
                 }
             }
 
@@ -205,6 +205,7 @@ namespace Bounce
                     collisionInfo.CollisionpointoffSet = testingPoints[i];
                     collisionInfo.GroundNormal = currentHitInformation.normal;
                     collisionInfo.GroundPoint = currentHitInformation.point;
+                    hitDistance = currentHitInformation.distance;
 
                     currentHitInformation = Physics2D.Linecast(centerPosition, currentHitInformation.point, groundLayer);
 

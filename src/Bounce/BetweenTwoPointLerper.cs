@@ -21,6 +21,14 @@ namespace Bounce
 		public float startTime;
 		private float time;
 		
+		void Start ()
+		{
+			thisTransform = GetComponent<Transform>();
+			targetPosition = targetTransform.position;
+			startPoint = thisTransform.position;
+			time = startTime*movementLength;
+		}
+
 		void Update ()
 		{
 			time += WorldTime.DeltaTime;

@@ -67,9 +67,7 @@ namespace Bounce
 			while (t <= lenght)
 			{
 				t += WorldTime.DeltaTime;
-				// The easing is sampled over rotationLenght, not lenght, so a shortened move ends
-				// before the curve reaches 1.
-				graphicParent.localRotation = Quaternion.Euler(Vector3.Lerp(startRotation,targetRotation,animationEasing.Evaluate(t/rotationLenght)));
+				graphicParent.localRotation = Quaternion.Euler(Vector3.Lerp(startRotation,targetRotation,animationEasing.Evaluate(t/lenght)));
 
 				yield return null;
 			}

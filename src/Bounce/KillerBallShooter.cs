@@ -40,8 +40,8 @@ namespace Bounce
 			SimpleLinearProjectile information = prjctl.GetComponent<SimpleLinearProjectile>();
 			// spawnTimeStep lets the projectile catch up on time missed between the scheduled shot
 			// and this frame.
-			information.Launch(spawnTimeStep,transform.up,projectileLifeTime);
 			information.speed = projectileSpeed;
+			information.Launch(spawnTimeStep,transform.up,projectileLifeTime);
 		}
 
 		private void Update ()

@@ -32,10 +32,9 @@ namespace Bounce
 			
 			if (t > 1)
 			{
+				lastPointReachedT += currentTimeToNextPoint;
 				currentPointIndex++;
 				currentTimeToNextPoint = (patrolPoints[currentPointIndex%patrolPoints.Length].position - patrolPoints[(currentPointIndex+1)%patrolPoints.Length].position).magnitude/Speed;
-				// This adjustment is in leg fractions divided by seconds, not seconds.
-				lastPointReachedT = WorldTime.TimeSinceStart - (t - 1) / currentTimeToNextPoint;
 				// Only one leg is advanced per frame, so t can still exceed 1 after a long frame.
 				time = WorldTime.TimeSinceStart - lastPointReachedT;
 				t = time / currentTimeToNextPoint;

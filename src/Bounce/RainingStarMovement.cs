@@ -18,15 +18,21 @@ namespace Bounce
 		private float floorY;
 		
 		private Vector3 targetPosition;
+
+		private float originalSpeed;
+
+		void Awake()
+		{
+			originalSpeed = speed;
+		}
 		
 		public void Initialize(float floorY, Vector3 startPosition)
 		{
 			transform.position = startPosition;
 			this.floorY = floorY;
 			targetPosition = transform.position;
-			// The variance is added on every Initialize call, so reusing an object keeps adding to
-			// its speed.
-			speed += Random.Range(-speedVariance, speedVariance);
+			// Each use starts from the prefab's speed, so a reused star does not drift.
+			speed = originalSpeed + Random.Range(-speedVariance, speedVariance);
 			originalX = targetPosition.x;
 			gameObject.SetActive(true);
 		}

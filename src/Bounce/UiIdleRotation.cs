@@ -18,6 +18,11 @@ namespace Bounce {
             enabled = false;
         }
 
+        private void Start() {
+            _thisTransform = GetComponent<RectTransform>();
+            rotationSpeed += Random.Range(-rotationSpeedRandomness, rotationSpeedRandomness);
+        }
+
         private void Update() {
             // Degrees per second around z. Uses scaled time, so it stops when timeScale is 0.
             _thisTransform.Rotate(new Vector3(0, 0, rotationSpeed * Time.deltaTime));
