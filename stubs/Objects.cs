@@ -6,6 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -312,7 +313,7 @@ namespace UnityEngine
             }
             Type type = value.GetType();
             if (type.IsValueType || value is string || !type.IsDefined(typeof(SerializableAttribute), false)) return value;
-            var instance = Activator.CreateInstance(type, true);
+            var instance = RuntimeHelpers.GetUninitializedObject(type);
             CopyFields(value, instance, map);
             return instance;
         }
