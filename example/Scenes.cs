@@ -81,7 +81,7 @@ namespace Bounce
 
         static ScreenShakeInfo Shake(int amount, float intensity)
         {
-            return new ScreenShakeInfo { amount = amount, intensity = intensity, speed = 20, speedEasing = Linear(), intensityEasing = Linear() };
+            return new ScreenShakeInfo { amount = amount, intensity = intensity, speed = 20, speedEasing = Linear(), intensityEasing = new AnimationCurve(new Keyframe(0, 1), new Keyframe(1, 0)) };
         }
 
         static EasingStats Fade(Vector3 from, Vector3 to)
@@ -356,7 +356,7 @@ namespace Bounce
                     starMovement.speedVariance = 1;
                     starMovement.xNoiceStrength = 0.5f;
                     starMovement.xNoiceFrequency = 1;
-                    var dropper = Make("StarDropper", new Vector3(-8, 6.5f)).AddComponent<StartDropper>();
+                    var dropper = Make("StarDropper", new Vector3(-2, 6.5f)).AddComponent<StartDropper>();
                     dropper.RightLimit = Make("StarRightLimit", new Vector3(28, 6.5f)).transform;
                     dropper.arenaHeight = 11;
                     dropper.startPrefab = star.AsPrefab();

@@ -13,8 +13,10 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name;
+        string objectName;
         internal bool destroyed;
+
+        public virtual string name { get => objectName; set => objectName = value; }
         static readonly List<Object> pendingDestroys = new List<Object>();
 
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
@@ -129,7 +131,6 @@ namespace UnityEngine
         {
             var component = (Component)Activator.CreateInstance(type, true);
             component.owner = this;
-            component.name = name;
             components.Add(component);
             return component;
         }
@@ -192,6 +193,7 @@ namespace UnityEngine
     {
         internal GameObject owner;
         public GameObject gameObject => owner;
+        public override string name { get => owner.name; set => owner.name = value; }
         public Transform transform => owner.transform;
         public string tag => owner.tag;
         public T GetComponent<T>() => owner.GetComponent<T>();
