@@ -240,16 +240,24 @@ namespace Bounce
             fancyMode.onClick.AddListener(menu.ToggleFancyMode);
         }
 
+        /// <summary>A round goal on the Ground layer with its collider, particles and graphics.</summary>
+        static GameObject GoalObject(string name, Vector3 position, float radius)
+        {
+            var goalObject = Make(name, position);
+            goalObject.layer = LayerMask.NameToLayer("Ground");
+            goalObject.AddComponent<CircleCollider2D>().radius = radius;
+            goalObject.AddComponent<ParticleSystem>();
+            Make("Graphics", Vector3.zero, goalObject.transform);
+            return goalObject;
+        }
+
         static void Goal(Level level)
         {
-            var goalObject = Make("Goal", new Vector3(26, -3));
-            goalObject.layer = LayerMask.NameToLayer("Ground");
-            var goal = goalObject.AddComponent<Goal>();
+            var goal = GoalObject("Goal", new Vector3(26, -3), 1).AddComponent<Goal>();
             goal.currentLevel = level;
-            goal.goalCollider = goalObject.AddComponent<CircleCollider2D>();
-            goal.goalCollider.radius = 1;
-            goal.system = goalObject.AddComponent<ParticleSystem>();
-            goal.graphics = Make("Graphics", Vector3.zero, goalObject.transform).transform;
+            goal.goalCollider = goal.GetComponent<CircleCollider2D>();
+            goal.system = goal.GetComponent<ParticleSystem>();
+            goal.graphics = goal.transform.GetChild(0);
             goal.goalReachedFade = Fade(Vector3.one, Vector3.one * 2);
             goal.impactEvent = "event:/Goal/Reached";
             goal.shakeInfo = Shake(3, 0.3f);
@@ -257,15 +265,12 @@ namespace Bounce
 
         static void HugeGoal(Level level)
         {
-            var goalObject = Make("HugeGoal", new Vector3(26, -2));
-            goalObject.layer = LayerMask.NameToLayer("Ground");
-            var goal = goalObject.AddComponent<HugeGoal>();
+            var goal = GoalObject("HugeGoal", new Vector3(26, -2), 2).AddComponent<HugeGoal>();
             goal.currentLevel = level;
-            goal.goalCollider = goalObject.AddComponent<CircleCollider2D>();
-            goal.goalCollider.radius = 2;
-            goal.system = goalObject.AddComponent<ParticleSystem>();
-            goal.graphics = Make("Graphics", Vector3.zero, goalObject.transform).transform;
-            goal.heartTransform = Make("Heart", Vector3.zero, goalObject.transform).transform;
+            goal.goalCollider = goal.GetComponent<CircleCollider2D>();
+            goal.system = goal.GetComponent<ParticleSystem>();
+            goal.graphics = goal.transform.GetChild(0);
+            goal.heartTransform = Make("Heart", Vector3.zero, goal.transform).transform;
             goal.heartParticle = Particles("HeartParticles", goal.heartTransform);
             goal.goalReachedFade = Fade(Vector3.one, Vector3.one * 3);
             goal.heartGoalReachedFade = Fade(Vector3.zero, Vector3.one * 4);

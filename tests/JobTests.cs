@@ -325,6 +325,7 @@ namespace Bounce.Tests
             Game.HoldBall();
             var spawns = new int[4];
             var active = new HashSet<RainingStarMovement>();
+            int most = 0;
             for (int frame = 0; frame < 1200; frame++)
             {
                 string log = Game.Output(() => host.Frames(1));
@@ -333,9 +334,11 @@ namespace Bounce.Tests
                 spawns[frame / 300] += now.Count(star => !active.Contains(star));
                 Assert.All(now, star => Assert.True(star.transform.position.y >= -4.5f - 0.2f));
                 Assert.InRange(now.Length, 0, 8);
+                most = System.Math.Max(most, now.Length);
                 active = new HashSet<RainingStarMovement>(now);
             }
             Assert.True(spawns[3] > spawns[0] && spawns[0] > 0);
+            Assert.Equal(8, most);
 
             var dropper = Game.Find<StartDropper>();
             Level.CurrentLevel.PlayerReachedGoal();
