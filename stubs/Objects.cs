@@ -93,8 +93,6 @@ namespace UnityEngine
         internal bool active = true;
         internal bool isAsset;
 
-        public GameObject() : this("New Game Object") { }
-
         /// <summary>A new object is a root of the loaded scene; a Transform type among components replaces the Transform.</summary>
         public GameObject(string name, params Type[] components) : this(name, components.FirstOrDefault(t => typeof(Transform).IsAssignableFrom(t)) ?? typeof(Transform))
         {

@@ -25,9 +25,8 @@ namespace UnityEngine
         }
 
         public MainModule main = new MainModule { duration = 1 };
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
+        public void Play() { }
+        public void Stop() { }
     }
 
     /// <summary>An orthographic camera; aspect is 16:9 unless the host sets the screen.</summary>

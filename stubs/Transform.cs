@@ -19,7 +19,6 @@ namespace UnityEngine
         public Vector3 localScale { get => _localScale; set => _localScale = value; }
 
         public Transform root => parentTransform == null ? this : parentTransform.root;
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
         /// <summary>Setting the parent keeps the world position, as in Unity.</summary>
@@ -37,8 +36,6 @@ namespace UnityEngine
                 position = world;
             }
         }
-
-        public void SetParent(Transform newParent) => parent = newParent;
 
         internal void AttachTo(Transform newParent)
         {
@@ -59,8 +56,6 @@ namespace UnityEngine
         }
 
         public Vector3 lossyScale => parentTransform == null ? _localScale : Vector3.Scale(parentTransform.lossyScale, _localScale);
-
-        public Vector3 eulerAngles => rotation.eulerAngles;
 
         public Vector3 up
         {
