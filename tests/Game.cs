@@ -18,7 +18,7 @@ namespace Bounce.Tests
         public static Host Start(int scene = 0, Action<SaveData> save = null)
         {
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "bounce-tests", Guid.NewGuid().ToString());
-            typeof(Saving).GetField("sessionSaveData", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            ForgetSave();
             save?.Invoke(Saving.SessionSaveData);
             foreach (KeyCode key in Enum.GetValues(typeof(KeyCode))) Input.SetKey(key, false);
             Level.hasVisitedSpashScreen = false;
@@ -27,6 +27,10 @@ namespace Bounce.Tests
             WorldTime.TimeScale = 1;
             return new Host(scene);
         }
+
+        /// <summary>Drops the loaded save, so the next use reads it from its file.</summary>
+        public static void ForgetSave() =>
+            typeof(Saving).GetField("sessionSaveData", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 
         /// <summary>Opens the room as the saved room and lets the ball grow in.</summary>
         public static Host Room(int room, Action<SaveData> save = null)

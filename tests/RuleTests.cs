@@ -98,7 +98,7 @@ namespace Bounce.Tests
             Game.Start();
             Assert.Equal(1, Saving.GetLastRoom());
             Saving.RoomCleared(3);
-            typeof(Saving).GetField("sessionSaveData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            Game.ForgetSave();
             Assert.True(Saving.GetRoomClearedState(3));
             Assert.False(Saving.GetRoomClearedState(2));
 
