@@ -191,6 +191,9 @@ namespace Bounce.Tests
             var canvas = Game.Find<GoalReachedCanvas>();
             Assert.True(canvas.backGround.enabled);
             Vector3 stopped = Game.Ball;
+            host.Run("press escape");
+            host.Frames(1);
+            host.Run("press escape");
             host.Frames(15);
             Assert.Equal(stopped, Game.Ball);
             Assert.InRange(canvas.backGround.color.a, 0.3f, 0.7f);

@@ -142,6 +142,7 @@ namespace Bounce
         private Level currentLevel;
         public ScreenShakeInfo playerDeathShake;
         private bool running = true;
+        private bool runningBeforePause;
 
         void Start()
         {
@@ -182,7 +183,7 @@ namespace Bounce
             StartCoroutine ( PlayerSpawningRoutine ( playerTransform, playerEffects.minSize, playerEffects.originalSize, playerEffects.spawningEasing, playerEffects.spawningLenght, playerEffects.spawningParticleSystem, Spawn ) );
             // This overload calls currentLevel.PlayerJumped, so currentLevel must be assigned
             // first.
-            _currentState.EnterState ( 0f, currentLevel.startPlayerVelocity );
+            _currentState.EnterState ( 0f, startVelocity );
             this.currentLevel.PlayerReachedGoalEvent += GoalReached;
             Time.timeScale = 1f;
             WorldTime.TimeScale = 1f;
@@ -191,7 +192,11 @@ namespace Bounce
 
         void Pause(bool pause)
         {
-            running = !pause;
+            // A resume gives back the state from before the pause, so a ball that is still
+            // growing in or has reached the goal stays stopped.
+            if(pause)
+                runningBeforePause = running;
+            running = !pause && runningBeforePause;
             if(pause)
             {
                 Time.timeScale = 0;
