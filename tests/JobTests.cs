@@ -385,7 +385,7 @@ namespace Bounce.Tests
             Level.CurrentLevel.PlayerJumped();
             host.Frames(8);
             Assert.InRange(spikes.transform.position.y, -4.7f, -3.8f);
-            Assert.True(spikes.hitBox.enabled);
+            Assert.False(spikes.hitBox.enabled);
             Assert.True(wall.color.a > 0.2f);
             host.Frames(25);
             Assert.Equal(-4.75f, spikes.transform.position.y, 3);

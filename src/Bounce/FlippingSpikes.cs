@@ -98,6 +98,9 @@ namespace Bounce
 
 		IEnumerator RetractRoutine(AnimationCurve easing, float length)
 		{
+			// The hitbox is disabled as the move out starts, so the spikes cannot kill while
+			// still moving.
+			hitBox.enabled = false;
 			float t = length*currentState;
 			while (t <= length)
 			{
@@ -107,8 +110,6 @@ namespace Bounce
 				yield return null;
 			}
 			thisTransform.localPosition = startLocalPosition + appearingOffSet*Mathf.Lerp(0,1,1);
-			// The hitbox is disabled only after the move out finishes.
-			hitBox.enabled = false;
 			currentState = 1;
 		}
 	}

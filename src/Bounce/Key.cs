@@ -35,6 +35,7 @@ namespace Bounce
 		{
 			hasBeenActivated = false;
 			activatedParticle.Stop();
+			StopAllCoroutines();
 			StartCoroutine(RotateKey(originalRotation));
 		}
 
@@ -52,6 +53,7 @@ namespace Bounce
 				}
 				activatedParticle.Play();
 				activationExplosion.Play();
+				StopAllCoroutines();
 				StartCoroutine(RotateKey(activatedRotation));
 				ActorStatics.PlayOneShotSound(impactEvent);
 			}
