@@ -156,6 +156,10 @@ namespace Bounce.Tests
             host.Frames(30);
             Assert.Equal(Vector3.one, Level.PlayerTransform.localScale);
             Assert.True(Game.Ball.y < -0.5f);
+
+            Game.Find<KillerSpikes>().transform.position = Level.CurrentLevel.transform.position;
+            Level.Player.Die();
+            Assert.Contains("death", Game.Output(() => host.Frames(60)));
         }
 
         [Fact]

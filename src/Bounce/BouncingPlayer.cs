@@ -241,6 +241,10 @@ namespace Bounce
 
         public void Die()
         {
+            // A ball that is growing in does not die again, so the zero-length step of EnterState
+            // below ends when a killer covers the level position.
+            if ( !running )
+                return;
             currentLevel.PlayerDied();
             GameObject death = Instantiate(playerEffects.deathParticleEffect);
             death.transform.position = playerTransform.position;
