@@ -62,6 +62,10 @@ namespace Bounce.Tests
             Assert.False(shaker.isEnabled);
             Assert.Equal(Vector2.zero, offset);
             Assert.Equal(Vector2.zero, shaker.Update());
+
+            shaker.Shake(new ScreenShakeInfo { amount = 4, intensity = 0.5f, speed = 20, speedEasing = Scenes.Linear(), intensityEasing = Scenes.Linear() });
+            for (int i = 0; i < 1000 && shaker.isEnabled; i++) offset = shaker.Update();
+            Assert.False(shaker.isEnabled);
         }
 
         [Fact]

@@ -55,7 +55,7 @@ namespace Bounce {
             _currentPosition = Vector2.MoveTowards (_currentPosition, _newPosition, WorldTime.DeltaTime * currentShakeSpeed);
             // A target counts as reached within a fifth of the current intensity, e.g. 0.1 units
             // at intensity 0.5.
-            if (Vector2.Distance(_currentPosition, _newPosition) < currentShakeIntensity / 5f) {
+            if (Vector2.Distance(_currentPosition, _newPosition) <= currentShakeIntensity / 5f) {
                 shakeAmount--;
                 if (shakeAmount <= 0) {
                     isEnabled = false;
