@@ -105,8 +105,8 @@ public class PlatformerCamera : MonoBehaviour {
         // Only x and y are followed, capped at 100 units per second. Depth always comes from
         // offSet.
         Vector2 targetPositionToFollow = Vector2.SmoothDamp (
-            (Vector2)cameraTransform.position, 
-            (Vector2)(playerTransform.position + targetPositionOffSet), 
+            cameraTransform.position, 
+            playerTransform.position + targetPositionOffSet, 
             ref velocity,
             SmoothDampTime,
             100f,

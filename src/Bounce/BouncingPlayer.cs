@@ -234,9 +234,9 @@ namespace Bounce
             // Only downward moves test one-way obstacles, so the player passes up through them.
             if (movement.y < 0)
             {
-                return ActorStatics.CheckCollisionWithOneWayObstacles ( boundaryOffSets, bottomBoundaryOffSets, (Vector2)transform.position, movement );
+                return ActorStatics.CheckCollisionWithOneWayObstacles ( boundaryOffSets, bottomBoundaryOffSets, transform.position, movement );
             }
-            return ActorStatics.CheckCollision ( boundaryOffSets, (Vector2)transform.position, movement );
+            return ActorStatics.CheckCollision ( boundaryOffSets, transform.position, movement );
         }
 
         public void Die()
