@@ -65,21 +65,21 @@ namespace Bounce
         public static GroundSamplePoint GetGroundSamplePoint(Vector2 startingPos, Vector2 endPosition)
         {
             RaycastHit2D hit = Physics2D.Linecast(startingPos, endPosition, groundLayer);
-            GroundSamplePoint normal;
+            GroundSamplePoint samplePoint;
             if (hit.collider == null) //Nochts getroffen
             {
-                normal.GroundPoint = Vector2.zero;
-                normal.GroundNormal = Vector2.up;
-                normal.HitSomething = false;
+                samplePoint.GroundPoint = Vector2.zero;
+                samplePoint.GroundNormal = Vector2.up;
+                samplePoint.HitSomething = false;
             }
             else
             {
-                normal.GroundPoint = hit.point;
-                normal.GroundNormal = hit.normal;
-                normal.HitSomething = true;
+                samplePoint.GroundPoint = hit.point;
+                samplePoint.GroundNormal = hit.normal;
+                samplePoint.HitSomething = true;
             }
 
-            return normal;
+            return samplePoint;
         }
 
         /// <summary>
@@ -95,24 +95,24 @@ namespace Bounce
             Debug.DrawLine(startingPos, endPos, Color.cyan, 0.05f);
 
 
-            GroundSamplePoint normal;
+            GroundSamplePoint samplePoint;
 
             if (hit.collider == null) //Nochts getroffen
             {
-                normal.GroundPoint = Vector2.zero;
-                normal.GroundNormal = Vector2.up;
-                normal.HitSomething = false;
+                samplePoint.GroundPoint = Vector2.zero;
+                samplePoint.GroundNormal = Vector2.up;
+                samplePoint.HitSomething = false;
             }
             else
             {
-                normal.GroundPoint = hit.point;
-                normal.GroundNormal = hit.normal;
+                samplePoint.GroundPoint = hit.point;
+                samplePoint.GroundNormal = hit.normal;
 
                 Debug.DrawRay(new Vector2(endPos.x, hit.point.y), -hit.normal, Color.red, 0.25f);
-                normal.HitSomething = true;
+                samplePoint.HitSomething = true;
             }
 
-            return normal;
+            return samplePoint;
         }
 
         /// <summary>
