@@ -35,13 +35,13 @@ namespace Bounce
 
 		private void Fire()
 		{
-			var prjctl = Instantiate(projectile);
-			prjctl.transform.position = transform.position + projectileSpawnOffSet;
-			SimpleLinearProjectile information = prjctl.GetComponent<SimpleLinearProjectile>();
+			var projectileInstance = Instantiate(projectile);
+			projectileInstance.transform.position = transform.position + projectileSpawnOffSet;
+			SimpleLinearProjectile linearProjectile = projectileInstance.GetComponent<SimpleLinearProjectile>();
 			// spawnTimeStep lets the projectile catch up on time missed between the scheduled shot
 			// and this frame.
-			information.speed = projectileSpeed;
-			information.Launch(spawnTimeStep,transform.up,projectileLifeTime);
+			linearProjectile.speed = projectileSpeed;
+			linearProjectile.Launch(spawnTimeStep,transform.up,projectileLifeTime);
 		}
 
 		private void Update ()
