@@ -169,7 +169,7 @@ namespace Bounce
             if ( _currentState == null )
             {
                 _currentState = new BasicBounce ( this, jumpParameters );
-                _currentState.EnterState ( 0.02f );
+                _currentState.EnterState ( Constants.FixedTimeStep );
             }
         }
 
